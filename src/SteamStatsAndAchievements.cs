@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Requires SteamManager, which destroys its GameObject, and with it this component.
+/// </summary>
+[RequireComponent(typeof(SteamManager))]
+public class SteamStatsAndAchievements : MonoBehaviour
+{
+}

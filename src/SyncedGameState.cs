@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// Serializable and currently without fields.
+/// </summary>
+[Serializable]
+public class SyncedGameState {	
+}
