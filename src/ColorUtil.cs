@@ -55,7 +55,7 @@ public static class ColorUtil
 	/// Only brightness is replaced. Hue and saturation are kept, and alpha is whatever HSBColor
 	/// preserves.
 	/// </summary>
-	public static Color ApplyBrightness(Color color, float brightness)
+	public static Color ApplyBrightness(this Color color, float brightness)
 	{
 		HSBColor hsb = new HSBColor(color);
 		hsb.b = brightness;

@@ -633,7 +633,7 @@ public class LevelPlayer : MonoBehaviour {
 					return;
 				} else if (tile is FloorTile && tile.IsClear) {
 					if (_previousMouseOverTile != null) {
-						_previousMouseOverTile.Displayer.PlayEffectAnimation(null);
+						_previousMouseOverTile.Displayer.PlayEffectAnimation((string)null);
 					}
 					tile.Displayer.PlayEffectAnimation("highlight");
 					_previousMouseOverTile = tile;
@@ -645,7 +645,7 @@ public class LevelPlayer : MonoBehaviour {
 		// Reached when the pointer is off the board, over a non-floor or non-clear tile, while
 		// panning, or after completion; clears the highlight.
 		if (_previousMouseOverTile != null) {
-			_previousMouseOverTile.Displayer.PlayEffectAnimation(null);
+			_previousMouseOverTile.Displayer.PlayEffectAnimation((string)null);
 			_previousMouseOverTile = null;
 		}
 	}

@@ -15,7 +15,7 @@ public static class UnityUtil
     /// <summary>
     /// Keeps rgb and replaces only the alpha.
     /// </summary>
-    public static Color ApplyColorAlpha(Color color, float alpha)
+    public static Color ApplyColorAlpha(this Color color, float alpha)
     {
         return new Color(color.r, color.g, color.b, alpha);
     }

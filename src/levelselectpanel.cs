@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-using Level = System.Collections.Generic.KeyValuePair<LevelGraphNode, LevelButton>;
+using LevelNode = System.Collections.Generic.KeyValuePair<LevelGraphNode, LevelButton>;
 
 #endregion
 
@@ -129,12 +129,12 @@ public class LevelSelectPanel : MonoBehaviour {
         float panelBreakPointX = 0.0f;
         int tier = 0;
 
-        List<Level> prevTierLevels = null;
+        List<LevelNode> prevTierLevels = null;
         int depth = 0;
 
         // Iterate left to right
         foreach (IEnumerable<LevelGraphNode> nodesAtTier in _levelSelectData.LevelGraphNodesByTier) {
-            List<Level> nodeListAtTier = new List<Level>();
+            List<LevelNode> nodeListAtTier = new List<LevelNode>();
 
             // Iterate upwards(0 first)
             foreach (LevelGraphNode node in nodesAtTier) {
@@ -246,7 +246,7 @@ public class LevelSelectPanel : MonoBehaviour {
                 dragCamera.draggableCamera = _levelSelectDraggableCamera;
 
                 if (prevTierLevels != null && _levelSelectData.TraditionalLevelProgression) {
-                    foreach (Level prevTierLevel in prevTierLevels) {
+                    foreach (LevelNode prevTierLevel in prevTierLevels) {
                         if (prevTierLevel.Key.NextNodes.Contains(node)) {
                             UIWidget lineWidget = null;
 
@@ -282,7 +282,7 @@ public class LevelSelectPanel : MonoBehaviour {
 
                 _levelButtons.Add(levelButton);
 
-                if (_levelSelectData.Effect == LevelSelectEffect.BgColorEffect) {
+                if (_levelSelectData.Effect == LevelSelectEffect.MainColorEffect) {
                     // Only nodes on track 0 advance the colour sequence, so each level type is
                     // sampled once along the main path.
                     if (node.Track == 0 && nextEffectColorTypeIndex < LEVEL_TYPES_FOR_EFFECTS.Length) {
@@ -326,7 +326,7 @@ public class LevelSelectPanel : MonoBehaviour {
                     }
                 }
 
-                nodeListAtTier.Add(new Level(node, levelButton));
+                nodeListAtTier.Add(new LevelNode(node, levelButton));
             }
 
             ++tier;
@@ -334,7 +334,7 @@ public class LevelSelectPanel : MonoBehaviour {
             prevTierLevels = nodeListAtTier;
         }
 
-        if (_levelSelectData.Effect == LevelSelectEffect.BgColorEffect) {
+        if (_levelSelectData.Effect == LevelSelectEffect.MainColorEffect) {
             // A closing black stop leaves at least two colours, which the per-frame lerp needs to
             // divide by Count - 1.
             _effectColors.Add(Color.black);
@@ -472,7 +472,7 @@ public class LevelSelectPanel : MonoBehaviour {
             _previousCameraX = cameraX;
         }
 
-        if (_levelSelectData.Effect == LevelSelectEffect.BgColorEffect) {
+        if (_levelSelectData.Effect == LevelSelectEffect.MainColorEffect) {
             // Background Level Type Effect
             float segment = _cameraRightLimit / (_effectColors.Count - 1);
             int colorIndex = Mathf.Clamp(Mathf.FloorToInt(cameraX / _cameraRightLimit * (_effectColors.Count - 1)),
