@@ -18,6 +18,8 @@ namespace Example
 			Player.RegisterScene("Resources", Resources);
 			Player.RegisterScene("MainMenu", MainMenu);
 			Player.RegisterScene("LevelSelect", LevelSelect);
+			Player.RegisterScene("LocalLevelSelect", LevelSelect);
+			Player.RegisterScene("WorkshopLevelSelect", LevelSelect);
 			Player.RegisterScene("Game", Game);
 			Player.RegisterScene("GameComplete", GameComplete);
 		}
