@@ -9,19 +9,6 @@ using Xunit;
 
 public class PlayTests
 {
-	// The options menu as a player uses it (each "NAME [MESSAGE]": a checkbox to click, or a button
-	// and its message), then the main map and the level with the given number.
-	static TestGame InLevel(string number, params string[] options)
-	{
-		var game = new TestGame();
-		game.ToMainMenu();
-		game.Run("send Options OptionsClicked");
-		foreach (string option in options) game.Run("send " + option + (option.Contains(' ') ? "" : " OnClick"));
-		game.Run("send OptionsOk OptionsOkClicked", "send Play PlayClicked", "wait 3", "send " + number + " OnClick", "wait 3");
-		Assert.True(Player.SceneName == "Game" && Level.IsPlaying, game.Output);
-		return game;
-	}
-
 	static LevelPlayer Level { get { return TestGame.Find<LevelPlayer>(); } }
 	static SidePanel Side { get { return TestGame.Find<SidePanel>(); } }
 
@@ -88,7 +75,7 @@ public class PlayTests
 	public void OnTheBeatTheCannonFiresAndTheParticleStepsATileAStepThroughTheTiles()
 	{
 		// Level 02: a cannon at column 3 of row 2 fires right; the exit is at column 5 of row 4.
-		using (var game = InLevel("02", "UnlockAllLevels"))
+		using (var game = TestGame.InLevel("02", "UnlockAllLevels"))
 		{
 			// A backward reflector at column 5 of row 2 turns the particle down to the exit.
 			game.Run("click " + Tile(5, 2));
@@ -123,7 +110,7 @@ public class PlayTests
 	public void ClickPlacesTheSelectedPieceAndKeysChangeTheSelection()
 	{
 		// Level 03 has one forward and one backward reflector; the first button starts selected.
-		using (var game = InLevel("03", "UnlockAllLevels"))
+		using (var game = TestGame.InLevel("03", "UnlockAllLevels"))
 		{
 			PieceButton forward = Side.PieceButtons[0], backward = Side.PieceButtons[1];
 			game.Run("click " + Tile(1, 3));
@@ -151,7 +138,7 @@ public class PlayTests
 	[Fact]
 	public void AlternateControlsSelectATileThenPlaceThePieceFromItsButton()
 	{
-		using (var game = InLevel("03", "UnlockAllLevels", "Controls ControlsClicked", "AlternateControlScheme", "ControlsOk ControlsOkClicked"))
+		using (var game = TestGame.InLevel("03", "UnlockAllLevels", "Controls ControlsClicked", "AlternateControlScheme", "ControlsOk ControlsOkClicked"))
 		{
 			Assert.Contains("<AlternateControlScheme>true</AlternateControlScheme>", File.ReadAllText(game.PrefsFile));
 			game.Run("click " + Tile(1, 3));
@@ -169,7 +156,7 @@ public class PlayTests
 	[Fact]
 	public void RResetsThePlacedPiecesAndTheirCounts()
 	{
-		using (var game = InLevel("03", "UnlockAllLevels"))
+		using (var game = TestGame.InLevel("03", "UnlockAllLevels"))
 		{
 			game.Run("click " + Tile(1, 3));
 			Assert.Equal(0, Side.PieceButtons[0].Count);
@@ -184,7 +171,7 @@ public class PlayTests
 	[Fact]
 	public void WheelZoomsMiddleDragPansRightClickResetsAndLeavingTheScreenPauses()
 	{
-		using (var game = InLevel("03", "UnlockAllLevels"))
+		using (var game = TestGame.InLevel("03", "UnlockAllLevels"))
 		{
 			float zoom = Level.ViewZoom;
 			Vector2 position = Level.ViewPosition;
@@ -214,7 +201,7 @@ public class PlayTests
 	[Fact]
 	public void EscapePausesResumeRestoresAndThePauseVolumeSliderSetsTheVolume()
 	{
-		using (var game = InLevel("03", "UnlockAllLevels"))
+		using (var game = TestGame.InLevel("03", "UnlockAllLevels"))
 		{
 			game.Run("key Escape", "wait 1");
 			Assert.Equal(0f, Time.timeScale);

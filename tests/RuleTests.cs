@@ -178,17 +178,6 @@ public class RuleTests
 		Assert.False(IsOpen(gate));
 	}
 
-	// Opens the main map's level with the given number (all levels unlocked in the options).
-	static TestGame OpenLevel(string number)
-	{
-		var game = new TestGame();
-		game.ToMainMenu();
-		game.Run("send Options OptionsClicked", "send UnlockAllLevels UnlockAllLevelsChecked true", "send OptionsOk OptionsOkClicked",
-			"send Play PlayClicked", "wait 3", "send " + number + " OnClick", "wait 3");
-		Assert.Equal("Game", Player.SceneName);
-		return game;
-	}
-
 	static T TileAt<T>(int column, int row) where T : class
 	{
 		return TestGame.Find<LevelPlayer>().Level.Layers[0].Tiles[column, row] as T;
@@ -216,7 +205,7 @@ public class RuleTests
 	{
 		// Level 13 (c11): a cannon fires down at a breakable block at column 2, row 3. R resets the
 		// tiles that earlier particles hit.
-		using (var game = OpenLevel("13"))
+		using (var game = TestGame.InLevel("13", "UnlockAllLevels"))
 		{
 			game.Run("key R");
 			var breakable = TileAt<BreakableTile>(2, 3);
@@ -229,7 +218,7 @@ public class RuleTests
 		}
 		// Level 32 (n201): a cannon fires down at a switch at column 3, row 4, which closes the
 		// open gate of its colour at column 6, row 3.
-		using (var game = OpenLevel("32"))
+		using (var game = TestGame.InLevel("32", "UnlockAllLevels"))
 		{
 			game.Run("key R");
 			var gate = TileAt<SwitchGateTile>(6, 3);
@@ -245,7 +234,7 @@ public class RuleTests
 	public void AnAllPressedGateCountsTheSwitchesOfItsColourAfterEveryReset()
 	{
 		// Level 36 (n304): the all-pressed gate at column 6, row 1 has two switches of its colour.
-		using (var game = OpenLevel("36"))
+		using (var game = TestGame.InLevel("36", "UnlockAllLevels"))
 		{
 			Assert.Equal(2, TileAt<SwitchGateTile>(6, 1).RequiredActivations);
 			game.Run("key R");
@@ -257,7 +246,7 @@ public class RuleTests
 	public void PortalsSendAParticleToTheirPartnerAndLetItOutTwoStepsLater()
 	{
 		// Level 10 (n103): an 8x6 board whose tile (column c, row r) shows at screen (136 + 64c, 400 - 64r).
-		using (var game = OpenLevel("10"))
+		using (var game = TestGame.InLevel("10", "UnlockAllLevels"))
 		{
 			LevelPlayer player = TestGame.Find<LevelPlayer>();
 			game.Run("click 392 272");

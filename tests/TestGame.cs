@@ -92,6 +92,19 @@ public sealed class TestGame : IDisposable
 		Assert.Equal("LevelSelect", Player.SceneName);
 	}
 
+	// The options menu as a player uses it (each "NAME [MESSAGE]": a checkbox to click, or a button
+	// and its message), then the main map and the level with the given number.
+	public static TestGame InLevel(string number, params string[] options)
+	{
+		var game = new TestGame();
+		game.ToMainMenu();
+		game.Run("send Options OptionsClicked");
+		foreach (string option in options) game.Run("send " + option + (option.Contains(' ') ? "" : " OnClick"));
+		game.Run("send OptionsOk OptionsOkClicked", "send Play PlayClicked", "wait 3", "send " + number + " OnClick", "wait 3");
+		Assert.True(Player.SceneName == "Game" && Find<LevelPlayer>().IsPlaying, game.Output);
+		return game;
+	}
+
 	public void AssertNoErrors()
 	{
 		Assert.True(Debug.ErrorCount == 0, Output);
