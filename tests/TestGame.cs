@@ -26,7 +26,7 @@ public sealed class TestGame : IDisposable
 		Console.SetOut(_output);
 		Player.Reset();
 		ResetStatics(typeof(GameState).Assembly);
-		//ResetStatics(typeof(OT).Assembly);
+		ResetStatics(typeof(OT).Assembly);
 		Host.Start(PrefsFile);
 		Host = new Host { Out = _output };
 	}
