@@ -181,6 +181,9 @@ public class LevelButton: MonoBehaviour
         // The lock is hidden first and shown again only for demo-locked buttons.
         Lock.gameObject.SetActiveRecursively(false);
 
+        // A tween from an earlier UpdateState would keep overriding the background colour.
+        HOTween.Kill(Background);
+
         // Needs both enabled and not demo locked; OnClick uses the same test.
         if (_isEnabled && !_isDemoLocked)
 		{
@@ -215,8 +218,7 @@ public class LevelButton: MonoBehaviour
             _buttonScale.enabled = true;
             _buttonSound.enabled = true;
 
-            // Unfinished levels loop a yoyo tween towards a paler, brighter colour. Calling
-            // UpdateState again starts another tween on the same widget.
+            // Unfinished levels loop a yoyo tween towards a paler, brighter colour.
             if (!_isComplete)
             {
                 Background.color = _level.ButtonColor.ApplyColorAlpha(0.6f);
@@ -256,8 +258,7 @@ public class LevelButton: MonoBehaviour
             }
 		}
 
-        // With no name the label is destroyed, not hidden. A later UpdateState that reaches this
-        // label after that would fail.
+        // With no name the label is hidden, so a later UpdateState can show it again.
         if (!string.IsNullOrEmpty(_name))
         {
             LevelNameLabel.text = _name;
@@ -265,19 +266,20 @@ public class LevelButton: MonoBehaviour
         }
         else
         {
-            Destroy(LevelNameLabel.gameObject);
+            LevelNameLabel.gameObject.SetActive(false);
         }
 
-        // The preview is anchored at its bottom; with no material the texture object is destroyed.
+        // The preview is anchored at its bottom; with no material the texture object is hidden.
         if (_previewMaterial != null)
         {
             PreviewTexture.material = _previewMaterial;
             PreviewTexture.transform.localScale = new Vector3(_previewSize.x, _previewSize.y, 1);
             PreviewTexture.pivot = UIWidget.Pivot.Bottom;
+            PreviewTexture.gameObject.SetActive(true);
         }
         else
         {
-            Destroy(PreviewTexture.gameObject);
+            PreviewTexture.gameObject.SetActive(false);
         }
 	}
 

@@ -117,7 +117,7 @@ public abstract class WhiteLevel : LevelDefinitionBase {
 				case 6: sound = (AudioClip) guitar5; break;
 				default: sound = (AudioClip) guitar8; break;
 				}
-			} else if (progress >= 8 && tile.Displayer.Column == 15 && tile.Displayer.Row == 6 || tile.Displayer.Column == 15 && tile.Displayer.Row == 11 || tile.Displayer.Column == 11 && tile.Displayer.Row == 11) {
+			} else if (progress >= 8 && (tile.Displayer.Column == 15 && tile.Displayer.Row == 6 || tile.Displayer.Column == 15 && tile.Displayer.Row == 11 || tile.Displayer.Column == 11 && tile.Displayer.Row == 11)) {
 				// Integer Range excludes 3, so one of the three notes is always set.
 				switch (UnityEngine.Random.Range(0, 3)) {
 				case 0: sound = (AudioClip) guitarNote1; break;

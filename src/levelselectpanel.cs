@@ -296,11 +296,11 @@ public class LevelSelectPanel : MonoBehaviour {
                                 hsbColor.b = 0.2f;
                                 Color typeBgColor = hsbColor.ToColor();
 
-                                // The index moves past every entry of this type and stops one
-                                // entry after the run. That entry is then reused as the next type
-                                // to check.
-                                while (LEVEL_TYPES_FOR_EFFECTS[nextEffectColorTypeIndex++] == type) {
+                                // The index moves past every entry of this type and stops on the
+                                // first entry of the next type, which is then the next type to check.
+                                while (nextEffectColorTypeIndex < LEVEL_TYPES_FOR_EFFECTS.Length && LEVEL_TYPES_FOR_EFFECTS[nextEffectColorTypeIndex] == type) {
                                     _effectColors.Add(typeBgColor);
+                                    ++nextEffectColorTypeIndex;
                                 }
 
                                 nextEffectColorLevelType = type;

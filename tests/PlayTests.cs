@@ -49,6 +49,15 @@ public class PlayTests
 			Assert.Equal(new[] { "c01" }, buttons.Where(b => b.IsLevelEnabled).Select(b => b.Level.Id));
 			Assert.Contains("label \"01\"", game.Screen());
 			Assert.DoesNotContain("label \"02\"", game.Screen());
+
+			// A button shown with no name and no preview shows both once they are set.
+			LevelButton first = buttons[0];
+			first.Name = "First";
+			first.PreviewMaterial = new Material((Shader)null);
+			first.UpdateState();
+			game.Run("frames 1");
+			Assert.Contains("label \"First\"", game.Screen());
+			Assert.True(first.PreviewTexture != null && first.PreviewTexture.gameObject.activeSelf);
 			game.AssertNoErrors();
 		}
 	}
