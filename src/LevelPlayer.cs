@@ -205,6 +205,8 @@ public class LevelPlayer : MonoBehaviour {
 		Clear();
 		DeselectTile();
 		this.Level.LevelDefinition.Reset();
+		_isLevelComplete = false;
+		_isLevelCompleteInSimulation = false;
 
 		LoadTiles();
 	}

@@ -111,6 +111,9 @@ public class PlayTests
 			Assert.Equal(moves.Count + 1, steps);
 			Assert.Equal(new[] { "2,4", "2,5", "3,5", "4,5" }, moves);
 			Assert.True(Level.IsLevelComplete);
+			// A reset plays the level again, look-ahead included.
+			Level.Reset();
+			Assert.False(Level.IsLevelComplete || Level.IsLevelCompleteInSimulation);
 			game.AssertNoErrors();
 		}
 	}
